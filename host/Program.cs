@@ -36,18 +36,19 @@ public static class Program
     {
         string[] words = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
         if (words.Length == 0) return;
+        string argument = words.Length == 2 ? words[1] : "";
 
-        if (words.Length == 2 && words[0] == "press") Press(words[1]);
-        else if (words.Length == 2 && words[0] == "key" && Enum.TryParse(words[1], out KeyCode key))
+        if (words[0] == "press") Press(argument);
+        else if (words[0] == "key" && Enum.TryParse(argument, out KeyCode key))
         {
             Input.keysDown.Add(key);
             PlayerLoop.RunFrame();
         }
-        else if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+        else if (words[0] == "wait" && float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
         {
             for (int frame = 0; frame < seconds * 60 && !PlayerLoop.quit; frame++) PlayerLoop.RunFrame();
         }
-        else if (words.Length == 2 && words[0] == "show") Show(words[1]);
+        else if (words[0] == "show") Show(argument);
         else Console.WriteLine("commands: press HANDLER, key Escape, wait SECONDS, show OBJECT");
     }
 

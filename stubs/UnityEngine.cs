@@ -134,7 +134,6 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject o in Objects) o.destroyed = true;
             Objects.Clear();
             Kept.Clear();
             Invokes.Clear();

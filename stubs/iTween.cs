@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeInSine, easeOutSine, easeInQuart, easeInBack, easeOutBack, easeOutElastic }
+    public enum EaseType { linear, easeInSine, easeOutSine, easeInBack, easeOutBack, easeOutElastic }
 
     string kind;
     Hashtable args;
