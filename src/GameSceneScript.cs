@@ -759,7 +759,6 @@ public class GameSceneScript : MonoBehaviour
             if (BluePlayer.GetComponent<Player>().IsHumanPlayer)
             {
                 SummaryLabel.text = "red player\nwon";
-                GetComponent<AudioSource>().PlayOneShot(WinGameSFX);
             }
             else
             {
