@@ -95,8 +95,7 @@ public class GameSceneScript : MonoBehaviour
     private bool haveABonusTurn;
 
     /// <summary>
-    /// Tile where the game ends; a roll that would pass it is refused. ItsAFinish compares against
-    /// the literal 100, so both must change together.
+    /// Tile where the game ends; a roll that would pass it is refused.
     /// </summary>
     private int FINISH_TILE = 100;
     /// <summary>
@@ -731,7 +730,7 @@ public class GameSceneScript : MonoBehaviour
     {
         bool checker = false;
 
-        if (CurrentPlayer.GetComponent<Player>().CurrentPosition == 100)
+        if (CurrentPlayer.GetComponent<Player>().CurrentPosition == FINISH_TILE)
         {
             checker = true;
             Invoke("ShowSummaryScreen", 0.5f);
