@@ -473,7 +473,7 @@ public class GameSceneScript : MonoBehaviour
 
             // Path nodes are zero-based while currentRowPosition runs 1 to 10, hence the minus
             // one; tile 34 is Row_4, slot 4, node index 3.
-            nextTilePosition = (Vector3)iTweenPath.GetPath(currentRowName).GetValue(currentRowPosition - 1);
+            nextTilePosition = iTweenPath.GetPath(currentRowName)[currentRowPosition - 1];
 
             // These tiles are the first of each new row, where the piece climbs up a level instead
             // of walking sideways, so it gets the rise animation and sound.
@@ -638,7 +638,7 @@ public class GameSceneScript : MonoBehaviour
     /// </summary>
     void AnimateDropFromSnake()
     {
-        iTween.MoveTo(CurrentPlayer, iTween.Hash("path", iTweenPath.GetPath(currentSnakePath), "time", ((float)currentSnakeLength * .75f), "easetype", "linear"));
+        iTween.MoveTo(CurrentPlayer, iTween.Hash("path", iTweenPath.GetPath(currentSnakePath), "time", currentSnakeLength * .75f, "easetype", "linear"));
 
         Invoke("AfterDropAnimation", currentSnakeLength * .75f);
         GetComponent<AudioSource>().PlayOneShot(SnakeFallSFX); // Play SFX
@@ -653,7 +653,7 @@ public class GameSceneScript : MonoBehaviour
     {
         string currentRowName = GetCurrentRowByPos(CurrentPlayer.GetComponent<Player>().CurrentPosition);
 
-        Vector3 playerNewPosition = (Vector3)iTweenPath.GetPath(currentRowName).GetValue(currentRowPosition - 1);
+        Vector3 playerNewPosition = iTweenPath.GetPath(currentRowName)[currentRowPosition - 1];
 
         iTween.Stop(CurrentPlayer);
         CurrentPlayer.transform.position = playerNewPosition;
@@ -699,7 +699,7 @@ public class GameSceneScript : MonoBehaviour
 
     void AnimateRiseFromLadder()
     {
-        iTween.MoveTo(CurrentPlayer, iTween.Hash("path", iTweenPath.GetPath(currentLadderPath), "time", ((float)currentLadderLength * .75f), "easetype", "linear"));
+        iTween.MoveTo(CurrentPlayer, iTween.Hash("path", iTweenPath.GetPath(currentLadderPath), "time", currentLadderLength * .75f, "easetype", "linear"));
 
         GetComponent<AudioSource>().PlayOneShot(LadderRiseLongSFX); // Play SFX
         Invoke("AfterRiseAnimation", currentLadderLength * .75f);
@@ -709,7 +709,7 @@ public class GameSceneScript : MonoBehaviour
     {
         string currentRowName = GetCurrentRowByPos(CurrentPlayer.GetComponent<Player>().CurrentPosition);
 
-        Vector3 playerNewPosition = (Vector3)iTweenPath.GetPath(currentRowName).GetValue(currentRowPosition - 1);
+        Vector3 playerNewPosition = iTweenPath.GetPath(currentRowName)[currentRowPosition - 1];
         
         iTween.Stop(CurrentPlayer);
         CurrentPlayer.transform.position = playerNewPosition;
